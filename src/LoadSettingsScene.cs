@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class LoadSettingsScene : GameBehaviour {
+  private ParentalGate gate;
+
+  private void Start() {
+    gate = GameObject.Find("The Game/Camera/2. Parental control").GetComponent<ParentalGate>();
+  }
+
+  public void ShowParental() {
+    gate.ProtectFromKids(null, () => {
+      Application.LoadLevel("Settings");
+    });
+  }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SettingsTranslator : MonoBehaviour {
+  public TextMesh apps, facebook, support, rate;
+}
