@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+Scenes.Register();
+Engine.Start("Game");
+
+for (string line; (line = Console.ReadLine()) != null;) {
+  Host.Execute(line);
+}
