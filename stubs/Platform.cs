@@ -38,7 +38,7 @@ namespace UnityEngine {
   public static class Time {
     public static float deltaTime => 1f / Application.targetFrameRate;
 
-    public static float time => Engine.frameCount * deltaTime;
+    public static float time => (float)Engine.frameCount / Application.targetFrameRate;
   }
 
   public static class Input {
