@@ -71,7 +71,7 @@ public static class Host {
   static void Show(GameObject shown) {
     Transform t = shown.transform;
     StringBuilder state = new StringBuilder(string.Create(CultureInfo.InvariantCulture,
-      $"{shown.name}: {(shown.activeInHierarchy ? "active" : "inactive")}, position {t.position}, rotation {t.rotation.eulerAngles.z:0.00}, scale {t.localScale}"));
+      $"{shown.name}: {(shown.activeInHierarchy ? "active" : "inactive")}, position {t.position}, rotation {Math.Round(t.rotation.eulerAngles.z, 2) % 360:0.00}, scale {t.localScale}"));
 
     foreach (Component component in shown.GetComponents<Component>()) {
       string shownPart = component switch {
