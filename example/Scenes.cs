@@ -33,7 +33,8 @@ public static class Scenes {
 
     Transform locomotive = Wagon(game, typeof(Locomotive), 0);
     Parts(locomotive, animated, "Horn", "Horn Sound", "Lion", "Snake");
-    Parts(locomotive, null, "Motor/Hood", "Light").gameObject.SetActive(false);
+    Part(locomotive, "Motor/Hood");
+    Part(locomotive, "Light").gameObject.SetActive(false);
     Tagged(locomotive, "Wheel Big", 2);
     Tagged(locomotive, "Gear Small", 4);
     Tagged(locomotive, "Gear Big", 3);
