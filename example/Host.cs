@@ -42,7 +42,7 @@ public static class Host {
     }
   }
 
-  static GameObject Find(string path) {
+  public static GameObject Find(string path) {
     string[] names = path.TrimStart('/').Split('/', 2);
     Transform found = GameObject.Find(names[0])?.transform;
 

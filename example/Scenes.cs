@@ -125,12 +125,10 @@ public static class Scenes {
     }
   }
 
-  static Transform Parts(Transform parent, Type type, params string[] paths) {
-    Transform last = null;
+  static void Parts(Transform parent, Type type, params string[] paths) {
     foreach (string path in paths) {
-      last = type == null ? Part(parent, path) : Part(parent, path, type);
+      Part(parent, path, type == null ? Type.EmptyTypes : new[] { type });
     }
-    return last;
   }
 
   static Transform Part(Transform parent, string path, params Type[] types) {

@@ -70,8 +70,9 @@ public class iTween : MonoBehaviour {
     }
     apply ??= begin();
     float t = time <= 0 ? 1 : Math.Min(elapsed / time, 1);
-    apply(t > 0.9999f ? 1 : Ease(t));
-    if (t <= 0.9999f) {
+    bool isDone = t > 0.9999f;
+    apply(isDone ? 1 : Ease(t));
+    if (!isDone) {
       return;
     }
     if (loopType == LoopType.loop) {

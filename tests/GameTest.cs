@@ -39,10 +39,7 @@ public abstract class GameTest : IDisposable {
     return Output.Split(Environment.NewLine).Count(printed => printed == line);
   }
 
-  protected static Transform Part(string path) {
-    string[] names = path.Split('/', 2);
-    return GameObject.Find(names[0]).transform.Find(names[1]);
-  }
+  protected static Transform Part(string path) => Host.Find(path).transform;
 
   protected static Vector3 Position(string path) => Part(path).position;
 
