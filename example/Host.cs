@@ -17,10 +17,10 @@ public static class Host {
           if (space < 0) {
             throw new ArgumentException("Usage: send PATH MESSAGE");
           }
-          Find(rest.Substring(0, space)).SendMessage(rest.Substring(space + 1));
+          Deliver(rest.Substring(0, space), rest.Substring(space + 1));
           break;
         case "touch":
-          Find(rest).SendMessage("OnMouseDown");
+          Deliver(rest, "OnMouseDown");
           break;
         case "swipe":
           SwipeAcross(rest);
@@ -51,6 +51,30 @@ public static class Host {
     }
 
     return found?.gameObject ?? throw new ArgumentException("No object at " + path);
+  }
+
+  static void Deliver(string path, string message) {
+    GameObject target = Find(path);
+
+    if (OnScreen(target.transform)) {
+      target.SendMessage(message);
+    } else {
+      Console.WriteLine(path + " is not on screen");
+    }
+  }
+
+  static bool OnScreen(Transform part) {
+    while (part != null && part.GetComponent<Train>() == null) {
+      part = part.parent;
+    }
+
+    if (part == null) {
+      return true;
+    }
+
+    Vector3 camera = Find("The Game/Camera").transform.position;
+    float lockedScreen = Find("The Game/Camera/1. Locked screen").transform.position.y;
+    return Mathf.Abs(part.position.x - camera.x) <= 20 && Mathf.Abs(lockedScreen - camera.y) > 19;
   }
 
   static void SwipeAcross(string direction) {

@@ -32,11 +32,8 @@ public class CameraTests : GameTest {
 
   [Fact]
   public void TheLockedScreenStaysUpInABoughtGame() {
-    IAP.takesPaymentsInTests = true;
-    Load("IAP");
-    Do("send Store Purchase", "wait 0.1");
-    Assert.Equal("Game", Application.loadedLevelName);
-    Do("swipe right", "wait 1.2", "swipe right", "wait 2");
+    GoTo(2);
+    Do("wait 1");
     Near(-80, Position(camera).x);
     Near(38, Position(lockedScreen).y);
   }

@@ -33,6 +33,17 @@ public abstract class GameTest : IDisposable {
     }
   }
 
+  protected static void GoTo(int place) {
+    if (place >= 2) {
+      IAP.takesPaymentsInTests = true;
+      Load("IAP");
+      Do("send Store Purchase", "wait 0.1");
+    }
+    for (int i = 0; i < place; i++) {
+      Do("swipe right", "wait 1.2");
+    }
+  }
+
   protected string Output => output.ToString();
 
   protected int Count(string line) {

@@ -38,6 +38,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheBucketsPlayTheirGagsOnceATime() {
+    GoTo(1);
     Tap(buckets, "DumboTap", 0.3f);
     Assert.Equal("Sneeze", Clip(buckets + "/Dumbo"));
     Assert.False(Emits(buckets + "/Dumbo/Dust"));
@@ -65,7 +66,18 @@ public class WagonTests : GameTest {
   }
 
   [Fact]
+  public void UnboughtTheDesertTakesNoTapFromAfarOrBehindTheLockedScreen() {
+    Tap(desert, "GiraffeTap");
+    Do("swipe right", "wait 1.2", "swipe right", "wait 2");
+    Tap(desert, "GiraffeTap", 1);
+    Assert.Equal(0, Count("Giraffe"));
+    Assert.Equal("Idle", Clip(desert + "/Giraffe/Head"));
+    Assert.Equal(2, Count("The Game/Desert is not on screen"));
+  }
+
+  [Fact]
   public void TheGiraffeEatsTheLeavesAndTheOstrichHides() {
+    GoTo(2);
     UnityEngine.Vector3 tongue = Position(desert + "/Giraffe/Tongue"), leaf = Position(desert + "/Leaf 2");
     Tap(desert, "GiraffeTap");
     Tap(desert, "OstrichTap", 0.85f);
@@ -86,6 +98,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheCobraRisesFromTheRightWaze() {
+    GoTo(2);
     Tap(desert, "WazeRightTap", 3.1f);
     Assert.True(Bool(desert + "/Cobra/Waze - top", "Open"));
     Assert.False(Bool(desert + "/Cobra/Cobra", "Up"));
@@ -98,6 +111,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheLeftWazePlaysBeesBalloonsAndThePullToggleInTurn() {
+    GoTo(2);
     Tap(desert, "WazeLeftTap", 2.3f);
     Near(9.4f, Position(desert + "/Waze/Bees").y);
     Tap(desert, "WazeLeftTap", 0.8f);
@@ -116,6 +130,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheMeerkatsTalkAndTheSpiderDrops() {
+    GoTo(3);
     Tap(meerkats, "MeerkatsTap");
     Tap(meerkats, "ParrotTap");
     Tap(meerkats, "SpiderTap", 1);
@@ -138,6 +153,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheMonkeysPlayTheirGags() {
+    GoTo(5);
     Tap(monkeys, "BananasTap");
     Tap(monkeys, "LeopardTap");
     Tap(monkeys, "MonkeyTap");
@@ -160,6 +176,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheChameleonChangesColourThenCatchesTheFly() {
+    GoTo(5);
     Tap(monkeys, "ChameleonTap");
     Assert.Equal("Color 0", Clip(monkeys + "/Chameleon"));
     Tap(monkeys, "ChameleonTap");
@@ -176,6 +193,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheZebraAndTheAntelopeTakeTurns() {
+    GoTo(6);
     Tap(peekaboo, "SheetLeftTap", 0.5f);
     Assert.True(Active(peekaboo + "/Zebra"));
     Assert.False(Active(peekaboo + "/Antelope"));
@@ -191,6 +209,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheCentreAndRightSheetsOpenOnTheRhinoAndTheGorilla() {
+    GoTo(6);
     Tap(peekaboo, "SheetCenterTap");
     Tap(peekaboo, "SheetRightTap", 0.9f);
     Assert.True(Bool(peekaboo + "/Sheet 2", "Open"));
@@ -208,8 +227,10 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheMillTurnsFasterAndTheFishJumps() {
+    GoTo(4);
+    float start = Rotation(water + "/Mill");
     Do("wait 1");
-    Near(300, Rotation(water + "/Mill"));
+    Near(300, (Rotation(water + "/Mill") - start + 360) % 360);
     Tap(water, "MillTap", 0.4f);
     Assert.Equal("fish_0", Part(water + "/Fish").GetComponent<tk2dSprite>().CurrentSprite);
     Assert.True(Part(water + "/Fish").GetComponent<UnityEngine.MeshRenderer>().enabled);
@@ -229,6 +250,7 @@ public class WagonTests : GameTest {
 
   [Fact]
   public void TheCrocodileAndTheTurtleLockEachOther() {
+    GoTo(4);
     Tap(water, "CrocodileTap", 0.3f);
     Tap(water, "TurtleTap");
     Tap(water, "FlamingoTap", 0.3f);
