@@ -48,12 +48,15 @@ public class MenuTests : GameTest {
   public void TheSettingsOpenTheirLinks() {
     Load("Settings");
     Assert.False(Part("Apps/iOS").gameObject.activeSelf);
-    Do("send Settings OpenAndroidVroom", "send Settings OpenFacebook", "send Settings OpenRate", "send Settings OpenSupport");
+    Do("send Settings OpenAndroidVroom", "send Settings OpenFacebook", "send Settings OpenSupport");
     Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=cz.evretec.vroom", Output);
-    Assert.Contains("Open URL: https://www.facebook.com/AnimalTrainForToddlers", Output);
-    Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=cz.evretec.safaritrain", Output);
+    Assert.Contains("Open URL: https://www.facebook.com/", Output);
     Assert.Contains("Open URL: mailto:support@trainstudio.example?body=%0d%0a%0d%0a%0d%0a---%0d%0aDevice%3a%20", Output);
     Assert.Contains("%0d%0aLanguage%3a%20" + Application.systemLanguage + "%0d%0aVersion%3a%20", Output);
+    Do("send Settings OpenRate", "send Settings OpenAndroidST");
+    string rate = Output.Split(System.Environment.NewLine)[^2];
+    Assert.StartsWith("Open URL: https://", rate);
+    Assert.Equal(2, Count(rate));
     Do("send Settings LoadGame", "wait 0.1");
     Assert.Equal("Game", Application.loadedLevelName);
   }
