@@ -33,6 +33,7 @@ public class CameraTests : GameTest {
   [Fact]
   public void TheLockedScreenStaysUpInABoughtGame() {
     GoTo(2);
+    Assert.Equal("Game", Application.loadedLevelName);
     Do("wait 1");
     Near(-80, Position(camera).x);
     Near(38, Position(lockedScreen).y);
