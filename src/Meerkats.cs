@@ -112,9 +112,8 @@ public class Meerkats : Train
 				spider.MoveBy(new Vector3(0, 5), 1, 0, EaseType.easeInOutCubic);
 				rope.ScaleTo(new Vector3(1, 1, 1), 1, 0, EaseType.easeInOutCubic);
 			}));
-			// The lock is released at 4s together with the return trip, so a tap during the 1s
-			// climb can start a new drop before the spider is back up.
-			StartCoroutine(WaitThenCallback(4, () => {
+			// The lock is released at 5s, once the spider is back up.
+			StartCoroutine(WaitThenCallback(5, () => {
 				isSpiderAnimating = false;
 			}));
 		}

@@ -144,7 +144,8 @@ public class WagonTests : GameTest {
     Do("wait 0.9");
     Near(0, Rotation(meerkats + "/Meerkat 4 Arm"));
     Near(0, Position(meerkats + "/Meerkat 1").y);
-    Do("wait 2.2");
+    Do("wait 1.6");
+    Tap(meerkats, "SpiderTap", 0.6f);
     Near(0, Position(meerkats + "/Web/Spider").y);
     Near(1, Part(meerkats + "/Web/Rope").localScale.y);
     Assert.Equal(1, Count("Sound: soundMeerkats2"));
