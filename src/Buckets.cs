@@ -84,6 +84,7 @@ public class Buckets : Train {
 
       StartCoroutine(WaitThenCallback(4.4f, () => {
         bird1Animation.Play("Idle");
+        bird2Animation.Play("Idle");
         bird3Animation.Play("Idle");
         elephantAnimation.Play("Idle");
         elephantWater.emit = false;
