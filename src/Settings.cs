@@ -113,13 +113,13 @@ public class Settings : MonoBehaviour {
 
   public void OpenSupport() {
     string email = "support@trainstudio.example";
-    string subject = EscapeURL("\r\n\r\n\r\n---" +
-                               "\r\nDevice: " + SystemInfo.deviceModel +
-                               "\r\nSystem Version: " + SystemInfo.operatingSystem +
-                               "\r\nLanguage: " + Application.systemLanguage +
-                               "\r\nVersion: Safari Train (Unity)");
+    string body = EscapeURL("\r\n\r\n\r\n---" +
+                            "\r\nDevice: " + SystemInfo.deviceModel +
+                            "\r\nSystem Version: " + SystemInfo.operatingSystem +
+                            "\r\nLanguage: " + Application.systemLanguage +
+                            "\r\nVersion: Safari Train (Unity)");
 
-    Application.OpenURL("mailto:" + email + "?body=" + subject);
+    Application.OpenURL("mailto:" + email + "?body=" + body);
   }
 
   private string EscapeURL(string url) {
