@@ -34,7 +34,7 @@ public class TheGameBehaviour : GameBehaviour {
             parallaxForeground,
             parallaxMountains;
   tk2dSprite muteButton;
-  AudioSource volume;
+  AudioSource music;
 
   private void Start() {
     isPurchased = IAPStorage.IsPurchased();
@@ -52,7 +52,7 @@ public class TheGameBehaviour : GameBehaviour {
     parallaxCountry = transform.Find("Parallax/Country");
     parallaxForeground = transform.Find("Parallax/Foreground");
     parallaxMountains = transform.Find("Parallax/Mountains");
-    volume = cameraObject.GetComponent<AudioSource>();
+    music = cameraObject.GetComponent<AudioSource>();
     wheels = GameObject.FindGameObjectsWithTag("Wheel");
     wheelsBig = GameObject.FindGameObjectsWithTag("Wheel Big");
   }
@@ -152,7 +152,7 @@ public class TheGameBehaviour : GameBehaviour {
         muteButton.SetSprite("mute_on");
       }
 
-      volume.volume = 0;
+      music.volume = 0;
     } else {
       if (skyPosition == 2) {
         muteButton.SetSprite("mute_off_white");
@@ -160,7 +160,7 @@ public class TheGameBehaviour : GameBehaviour {
         muteButton.SetSprite("mute_off");
       }
 
-      volume.volume = 0.6f;
+      music.volume = 0.6f;
     }
 
     isMusicOn = !isMusicOn;
