@@ -186,17 +186,13 @@ public class Water : Train {
       Quaternion originalRotation = turtle.transform.rotation;
 
       Vector3 turtleOffset = new Vector3(0, 1f);
-      Vector3 turtleOffset2 = new Vector3(0, 0.8f);
-      Vector3 turtleOffsetShadow = new Vector3(0.4f, 0.4f, 1f);
-      Vector3 turtleOffsetShadow2 = new Vector3(0.7f, 0.7f, 1f);
-      Vector3 turtleOffsetShadow3 = new Vector3(1f, 1f, 1f);
 
       turtle.MoveBy(turtleOffset, 0.3f, 0f, iTween.EaseType.easeInBack); // Moving up and down
       turtle.MoveBy(-turtleOffset, 0.3f, 0.4f, iTween.EaseType.easeOutBounce);
-      turtleShadow.ScaleTo(turtleOffsetShadow, 0.3f, 0, iTween.EaseType.easeInBack);
-      turtleShadow.ScaleTo(turtleOffsetShadow2, 0.3f, 0.4f, iTween.EaseType.easeOutBounce);
+      turtleShadow.ScaleTo(new Vector3(0.4f, 0.4f, 1f), 0.3f, 0, iTween.EaseType.easeInBack);
+      turtleShadow.ScaleTo(new Vector3(0.7f, 0.7f, 1f), 0.3f, 0.4f, iTween.EaseType.easeOutBounce);
       // Shadow goes back to full scale at 3.2s to 3.4s, before the turtle returns to Idle at 3.5s.
-      turtleShadow.ScaleTo(turtleOffsetShadow3, 0.2f, 3.2f, iTween.EaseType.linear);
+      turtleShadow.ScaleTo(new Vector3(1f, 1f, 1f), 0.2f, 3.2f, iTween.EaseType.linear);
       StartCoroutine(WaitThenCallback(0.2f, () => {
         AudioSource.PlayClipAtPoint(soundTurtle, transform.position);
       }));
